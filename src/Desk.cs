@@ -216,3 +216,21 @@ public class Desk {
 		}
 	}
 }
+
+public enum PlayerChangedType {
+	InDesk,
+	OutDesk,
+	GetName,
+	Ready,
+	UpdateInfo,
+	UpdateRank,
+	UpdateRankInGame,
+	UpdateCrit,
+	Reconnet
+}
+
+public delegate void Event_DeskPlayerChanged(Player p, PlayerChangedType type);
+
+public delegate void Event_DeskChanged();
+
+public delegate void Event_EnterDeskCompleted(int ret);

@@ -246,3 +246,7 @@ public static class HttpManager
         return Global_Variable.Time_Server;
     }
 }
+
+public delegate void HttpCallback(oneForm msg);
+
+public delegate void DownLoadCallback(oneForm msg);

@@ -236,3 +236,8 @@ public class MatchInfo {
 	}
 
 }
+
+public enum MatchState {
+	NULL,
+	READY
+}

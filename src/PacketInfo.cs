@@ -87,7 +87,7 @@ public class PacketInfo
         text = VelnetraSDK.CallPlatform_API(PacketInfo.Android_FirstClassName, 1, "{\"object\":\"VelnetraSDK\",\"funName\":\"PlatCallUnity3d_API\"}");
         if (text != null && text.Length > 0)
         {
-            JsonNode_Object jsonNode_Object = MyJson.Parse(text) as JsonNode_Object;
+            JsonNode_Object jsonNode_Object = MyJson.MyJson.Parse(text) as JsonNode_Object;
             // Stored even when the parse result is not an object, in which case later key lookups
             // see null.
             PacketInfo.PacketInfoObj = jsonNode_Object;
@@ -139,7 +139,7 @@ public class PacketInfo
         text = VelnetraSDK.CallPlatform_API(PacketInfo.Android_ClassName, 2, string.Empty);
         if (text != null && text.Length > 0)
         {
-            JsonNode_Object jsonNode_Object = MyJson.Parse(text) as JsonNode_Object;
+            JsonNode_Object jsonNode_Object = MyJson.MyJson.Parse(text) as JsonNode_Object;
             if (jsonNode_Object != null)
             {
                 userid = PacketInfo.GetJsonValue(jsonNode_Object, "userid");
@@ -162,7 +162,7 @@ public class PacketInfo
         string text = VelnetraSDK.CallPlatform_API(PacketInfo.Android_ClassName, cmd, json);
         if (!string.IsNullOrEmpty(text))
         {
-            result = (MyJson.Parse(text) as JsonNode_Object);
+            result = (MyJson.MyJson.Parse(text) as JsonNode_Object);
         }
         return result;
     }

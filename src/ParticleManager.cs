@@ -66,3 +66,10 @@ public class ParticleManager{
 	}
 	
 }
+
+/// <summary>
+/// The effects that ship under Resources "particle/".
+/// </summary>
+public enum ParticleName {
+	fx_win
+}
