@@ -38,8 +38,7 @@ public class oneForm
 
     public oneForm(int com, int task, object o, string[] u, int retry, int over_time)
     {
-        // The retry and over_time arguments are passed as shown.
-        this.oneForm_init(com, task, o, u, 4, 8);
+        this.oneForm_init(com, task, o, u, retry, over_time);
     }
 
     public oneForm()
@@ -56,8 +55,8 @@ public class oneForm
             this.ADDField("com", com.ToString());
             this.ADDField("task", task.ToString());
         }
-        this.retry_c = 4;
-        this.over_t = 8;
+        this.retry_c = retry;
+        this.over_t = over_time;
         this.private_object = o;
         this.Com = com;
         this.Task = task;
