@@ -76,7 +76,7 @@ public class PlayerBaseInfo
     public string info = string.Empty;
 
     /// <summary>
-    /// The JSON covers scalar fields only: gmScore2, achieve, roleImageArr and info are left out.
+    /// The JSON covers scalar fields only: achieve, roleImageArr and info are left out.
     /// coin1 goes through a double, so values above 2^53 lose precision.
     /// </summary>
     public override string ToString()
@@ -93,6 +93,7 @@ public class PlayerBaseInfo
             ["charm1"] = new JsonNode_ValueNumber((double)this.charm1),
             ["gmScore0"] = new JsonNode_ValueNumber((double)this.gmScore0),
             ["gmScore1"] = new JsonNode_ValueNumber((double)this.gmScore1),
+            ["gmScore2"] = new JsonNode_ValueNumber((double)this.gmScore2),
             ["numWin"] = new JsonNode_ValueNumber((double)this.numWin),
             ["numLose"] = new JsonNode_ValueNumber((double)this.numLose),
             ["numDraw"] = new JsonNode_ValueNumber((double)this.numDraw),
