@@ -17,11 +17,12 @@ public class Desk {
 	}
 
 	/// <summary>
-	/// The old desk's player array is dropped but its event handlers stay subscribed.
+	/// The old desk's player array is dropped and its event handlers are removed.
 	/// </summary>
 	public static void LoadGame(int playerNum){
 		if (self != null) {
 			self.DeskPlayerNum = playerNum;
+			self.PlayerArr.RemoveEvents ();
 			self.PlayerArr = null;
 			self.playerSelf = null;
 			self = null;
@@ -32,6 +33,7 @@ public class Desk {
 	public static void UnloadGame(){
 		if (self != null) {
 			self.DeskPlayerNum = 4;
+			self.PlayerArr.RemoveEvents ();
 			self.PlayerArr = null;
 			self.playerSelf = null;
 			self = null;
@@ -49,8 +51,7 @@ public class Desk {
 
 		public _PlayerArr(int num){
 			parr = new Player[num];
-			// Each new array adds these handlers and nothing here removes them, so earlier arrays
-			// keep getting events.
+			// Each new array adds these handlers; RemoveEvents takes them off when the desk drops it.
 			Global_Variable.event_HttpGetUserNick += Onevent_HttpGetUserNick;
 			Global_Variable.event_PlayerInfoReady += Onevent_PlayerInfoReady;
 			Global_Variable.event_UpdatePlayerInfo += Onevent_UpdatePlayerInfo;
@@ -58,6 +59,16 @@ public class Desk {
 			Global_Variable.event_UpdatePlayerRankInGame += Onevent_UpdatePlayerRankInGame;
 			Global_Variable.event_UpdatePlayerCrit += Onevent_UpdatePlayerCrit;
 			Global_Variable.event_PlayerInfoReconnect += Onevent_PlayerInfoReconnect;
+		}
+
+		public void RemoveEvents(){
+			Global_Variable.event_HttpGetUserNick -= Onevent_HttpGetUserNick;
+			Global_Variable.event_PlayerInfoReady -= Onevent_PlayerInfoReady;
+			Global_Variable.event_UpdatePlayerInfo -= Onevent_UpdatePlayerInfo;
+			Global_Variable.event_UpdatePlayerRank -= Onevent_UpdatePlayerRank;
+			Global_Variable.event_UpdatePlayerRankInGame -= Onevent_UpdatePlayerRankInGame;
+			Global_Variable.event_UpdatePlayerCrit -= Onevent_UpdatePlayerCrit;
+			Global_Variable.event_PlayerInfoReconnect -= Onevent_PlayerInfoReconnect;
 		}
 
 		/// <summary>
@@ -68,8 +79,7 @@ public class Desk {
 				foreach (Player item in parr) {
 					if(item != null && item.Baseinfo.nick.Length == 0){
 						item.Baseinfo.nick = Global_Variable.GetNickName(item.Baseinfo.uid.ToString());
-						// These handlers go through the static Desk.self, so an event that arrives
-						// after UnloadGame finds it null.
+						// These handlers go through the static Desk.self, the desk that holds this array.
 						Desk.self.SetPlayerChanged(item, PlayerChangedType.GetName);
 					}
 				}
