@@ -172,11 +172,11 @@ public static class HttpManager
                             }
                             else if (tmp.www != null && tmp.www[j].isDone)
                             {
-                                // Any error starts the backoff; the first successful attempt wins
-                                // even if older attempts are still running.
+                                // An error of the newest attempt starts the backoff; the first
+                                // successful attempt wins even if older attempts are still running.
                                 if (tmp.www[j].error != null)
                                 {
-                                    tmp.ReSend(false);
+                                    if (j == tmp.www.Count - 1) tmp.ReSend(false);
                                 }
                                 else
                                 {
