@@ -15,15 +15,18 @@ static class Frames
         for (int i = 0; i < Math.Round(seconds / 0.05f); i++) EngineLoop.Tick(0.05f);
     }
 
-    /// <summary>Runs frames of 0.1 s until done, giving real time to the network in between.</summary>
+    /// <summary>Runs frames in real time until done, as a phone would.</summary>
     public static void Until(Func<bool> done)
     {
         Stopwatch watch = Stopwatch.StartNew();
+        double last = 0;
         while (!done())
         {
-            Assert.True(watch.Elapsed.TotalSeconds < 20, "timed out");
-            EngineLoop.Tick(0.1f);
-            Thread.Sleep(5);
+            Assert.True(watch.Elapsed.TotalSeconds < 30, "timed out");
+            Thread.Sleep(20);
+            double now = watch.Elapsed.TotalSeconds;
+            EngineLoop.Tick((float)(now - last));
+            last = now;
         }
     }
 }
