@@ -388,6 +388,7 @@ namespace UnityEngine
             string folder = Path.GetDirectoryName(file);
             if (!File.Exists(file)) file = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(file) + ".*").FirstOrDefault() : null;
             if (file == null) return null;
+            string name = Path.GetFileNameWithoutExtension(file);
             Object asset;
             if (typeof(T) == typeof(TextAsset))
             {
@@ -395,14 +396,14 @@ namespace UnityEngine
             }
             else if (typeof(T) == typeof(GameObject))
             {
-                asset = new GameObject(Path.GetFileNameWithoutExtension(file));
+                asset = new GameObject(name);
                 GameObject.all.Remove((GameObject)asset);
             }
             else
             {
                 asset = (Object)Activator.CreateInstance(typeof(T));
             }
-            asset.name = Path.GetFileNameWithoutExtension(file);
+            asset.name = name;
             return asset as T;
         }
     }

@@ -16,7 +16,7 @@ sealed class TestServer : IDisposable
 {
     readonly HttpListener listener = new HttpListener();
     readonly int delayFirstMs;
-    public readonly string Url = "http://127.0.0.1:" + FreePort() + "/";
+    public readonly string Url = FreeUrl();
     public readonly List<NameValueCollection> Seen = new List<NameValueCollection>();
 
     public TestServer(int delayFirstMs = 0)
@@ -30,14 +30,14 @@ sealed class TestServer : IDisposable
         });
     }
 
-    /// <summary>A port that nothing listens on.</summary>
-    public static int FreePort()
+    /// <summary>A URL on 127.0.0.1 with a port that nothing listens on.</summary>
+    public static string FreeUrl()
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
-        return port;
+        return "http://127.0.0.1:" + port + "/";
     }
 
     void Answer(HttpListenerContext c)
@@ -110,7 +110,7 @@ public class HttpTests : SceneTest
     public void ARefusedServerGivesANullReturnAfterRetryAttempts()
     {
         float start = Time.time;
-        HttpManager.SendHttpMessage(new oneForm(1, 1, null, new[] { "http://127.0.0.1:" + TestServer.FreePort() + "/" }, 2, 8));
+        HttpManager.SendHttpMessage(new oneForm(1, 1, null, new[] { TestServer.FreeUrl() }, 2, 8));
         Frames.Until(() => answered.Count > 0);
         Assert.Null(answered[0].Return);
         // Two attempts wait out one back-off of 2 s; the default four would wait 2 + 4 + 8 s.
@@ -122,7 +122,7 @@ public class HttpTests : SceneTest
     {
         using (TestServer server = new TestServer())
         {
-            HttpManager.SendHttpMessage(new oneForm(1, 1, null, new[] { "http://127.0.0.1:" + TestServer.FreePort() + "/", server.Url }));
+            HttpManager.SendHttpMessage(new oneForm(1, 1, null, new[] { TestServer.FreeUrl(), server.Url }));
             Frames.Until(() => answered.Count > 0);
             Assert.Equal("{\"status\":1,\"data\":{\"n\":1}}", answered[0].Return.text);
             Assert.Single(server.Seen);
