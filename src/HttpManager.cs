@@ -149,9 +149,10 @@ public static class HttpManager
                 HttpManager.PostMen tmp = HttpManager.PostThread.formQueue[i];
                 if (tmp.formState == 1)
                 {
-                    // When attempts reach retry_c, the form is dropped and delivered with a null
-                    // Return so listeners see the failure.
-                    if (tmp.www.Count >= tmp.nform.retry_c)
+                    // When the last of retry_c attempts has timed out or failed, the form is dropped
+                    // and delivered with a null Return so listeners see the failure.
+                    WWW last = tmp.www[tmp.www.Count - 1];
+                    if (tmp.www.Count >= tmp.nform.retry_c && (HttpManager.GetCurrTime() - tmp.nform.Send_Time > (long)tmp.nform.over_t || (last.isDone && last.error != null)))
                     {
                         // Removing at i shifts later entries down, so the entry after it is
                         // skipped until the next pass.

@@ -107,7 +107,7 @@ public class HttpTests : SceneTest
     }
 
     [Fact]
-    public void ARefusedServerGivesANullReturnAfterRetryAttempts()
+    public void ARefusedServerGivesANullReturnAfterItsLastAttempt()
     {
         float start = Time.time;
         HttpManager.SendHttpMessage(new oneForm(1, 1, null, new[] { TestServer.FreeUrl() }, 2, 8));
@@ -115,6 +115,14 @@ public class HttpTests : SceneTest
         Assert.Null(answered[0].Return);
         // Two attempts wait out one back-off of 2 s; the default four would wait 2 + 4 + 8 s.
         Assert.InRange(Time.time - start, 2f, 6f);
+
+        // The last attempt allowed is awaited, not given up as soon as it is sent.
+        using (TestServer server = new TestServer())
+        {
+            HttpManager.SendHttpMessage(new oneForm(1, 1, null, new[] { server.Url }, 1, 8));
+            Frames.Until(() => answered.Count > 1);
+            Assert.EndsWith("\"n\":1}}", answered[1].Return.text);
+        }
     }
 
     [Fact]
