@@ -44,7 +44,7 @@ public class Loading : MonoBehaviour {
 
 		// Uses the NGUI label and slider at these child paths; Start fails if any of them is
 		// missing.
-		transform.FindChild ("root/Texture").GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("hall/nguitex/eq_image_denglu3.png");
+		transform.FindChild ("root/Texture").GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("hall/nguitex/eq_image_denglu3");
 
 		Init ();
 
@@ -96,9 +96,8 @@ public class Loading : MonoBehaviour {
 	
 	public void Hide(float time = 0.5f) {
 		if (objSelf.activeSelf) {
-			// Runs the bar from its current value to full over a fixed 0.5 s, then hides; the time
-			// argument is not used here.
-			StartProgress (true, uiSlider.value, 1f, 0.5f);
+			// Runs the bar from its current value to full over the given time, then hides.
+			StartProgress (true, uiSlider.value, 1f, time);
 		}
 	}
 
@@ -111,8 +110,8 @@ public class Loading : MonoBehaviour {
 		objSelf.SetActive (true);
 		if (!hide) {
 			if(start_loading != null){
-				// The tween is reused, not rebuilt, so every start after the first runs 0 to 0.8
-				// over 5 s and the from, to and time arguments are not used.
+				// The tween is reused, not rebuilt, with this start's from, to and time.
+				((Tweener)start_loading).ChangeValues(from, to, time);
 				start_loading.Restart(true);
 			}
 			else{
@@ -120,16 +119,20 @@ public class Loading : MonoBehaviour {
 					uiSlider.value = obj;
 					// Shows a rounded percent; for example 0.456 reads as 46%.
 					lb_progress.text = Global_Variable.SuperRound (obj * 100, 0) + "%";
-				}, 0f, 0.8f, 5f).SetAutoKill(false);
+				}, from, to, time).SetAutoKill(false);
 			}
 			ShowTips();
 		}
 		else {
+			// The bar's own tween stops here, so that it does not write to the bar while it hides.
+			if(start_loading != null){
+				start_loading.Pause();
+			}
 			float start_hide = uiSlider.value;
 			DOTween.To(delegate(float obj) {
 				uiSlider.value = obj;
 				lb_progress.text = Global_Variable.SuperRound (obj * 100, 0) + "%";
-			}, start_hide, 1f, 0.5f).OnComplete(this.HideSelf);
+			}, start_hide, 1f, time).OnComplete(this.HideSelf);
 		}
 		if (!isAnim) {
 			StartCoroutine(ShowAnim());

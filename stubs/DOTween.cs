@@ -30,6 +30,12 @@ namespace DG.Tweening
             return this;
         }
 
+        public Tween Pause()
+        {
+            DOTween.playing.Remove(this);
+            return this;
+        }
+
         /// <summary>Plays again from the start; a killed tween stays killed.</summary>
         public void Restart(bool includeDelay)
         {
@@ -50,7 +56,17 @@ namespace DG.Tweening
         }
     }
 
-    public class Tweener : Tween { }
+    public class Tweener : Tween
+    {
+        /// <summary>Takes new start and end values, and a new duration unless it is negative.</summary>
+        public Tweener ChangeValues(object newStartValue, object newEndValue, float newDuration = -1f)
+        {
+            from = (float)newStartValue;
+            to = (float)newEndValue;
+            if (newDuration >= 0f) duration = newDuration;
+            return this;
+        }
+    }
 
     public static class DOTween
     {

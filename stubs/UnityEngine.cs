@@ -379,14 +379,15 @@ namespace UnityEngine
         public string text;
     }
 
-    /// <summary>Assets are the files under the Resources folder beside the program.</summary>
+    /// <summary>Assets are the files under the Resources folder beside the program, named by their path
+    /// without the file's extension, as in Unity.</summary>
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object
         {
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
             string folder = Path.GetDirectoryName(file);
-            if (!File.Exists(file)) file = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(file) + ".*").FirstOrDefault() : null;
+            file = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(file) + ".*").FirstOrDefault() : null;
             if (file == null) return null;
             string name = Path.GetFileNameWithoutExtension(file);
             Object asset;

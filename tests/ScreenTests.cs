@@ -38,6 +38,15 @@ public class ScreenTests : SceneTest
         Assert.True(screen.activeSelf);
         Frames.Run(0.5f);
         Assert.Equal(0.08f, bar.value, 0.001f);
+
+        // A hide while the bar still runs stops it, and the next start runs it again.
+        screen.GetComponent<Loading>().Hide();
+        Frames.Run(1f);
+        Assert.False(screen.activeSelf);
+        Assert.Equal(0f, bar.value);
+        screen.GetComponent<Loading>().ShowLoading();
+        Frames.Run(0.5f);
+        Assert.Equal(0.08f, bar.value, 0.001f);
     }
 
     [Fact]
