@@ -7,6 +7,10 @@ public class BGResize : MonoBehaviour {
         UICamera.onScreenResize += OnScreenResize;
     }
 
+	void OnDestroy () {
+		UICamera.onScreenResize -= OnScreenResize;
+	}
+
 	void OnScreenResize () {
 	    float width = Screen.width;
         float height = Screen.height;

@@ -17,7 +17,7 @@ namespace UnityEngine
     {
         public string name;
 
-        /// <summary>Takes a GameObject and its children out of the scene at once.</summary>
+        /// <summary>Takes a GameObject and its children out of the scene at once, calling their OnDestroy.</summary>
         public static void Destroy(Object obj)
         {
             GameObject go = obj as GameObject;
@@ -29,6 +29,7 @@ namespace UnityEngine
         static void Remove(GameObject go)
         {
             GameObject.all.Remove(go);
+            foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>()) EngineLoop.Call(b, "OnDestroy");
             foreach (Transform child in go.transform.children) Remove(child.gameObject);
         }
 
