@@ -33,7 +33,7 @@ public class oneForm
 
     public oneForm(int com, int task, object o, string[] u)
     {
-        this.oneForm_init(com, task, o, u, 4, 8);
+        this.oneForm_init(com, task, o, u, RETRY_NUM, RETRY_OVERTIME);
     }
 
     public oneForm(int com, int task, object o, string[] u, int retry, int over_time)
