@@ -152,7 +152,7 @@ public static class HttpManager
                     // When the last of retry_c attempts has timed out or failed, the form is dropped
                     // and delivered with a null Return so listeners see the failure.
                     WWW last = tmp.www[tmp.www.Count - 1];
-                    if (tmp.www.Count >= tmp.nform.retry_c && (HttpManager.GetCurrTime() - tmp.nform.Send_Time > (long)tmp.nform.over_t || (last.isDone && last.error != null)))
+                    if (tmp.www.Count >= tmp.nform.retry_c && (HttpManager.GetCurrTime() - tmp.nform.Send_Time > tmp.nform.over_t || (last.isDone && last.error != null)))
                     {
                         // Removing at i shifts later entries down, so the entry after it is
                         // skipped until the next pass.
@@ -167,7 +167,7 @@ public static class HttpManager
                         {
                             // The timeout is measured against the game clock from GetCurrTime, in
                             // the same units as over_t.
-                            if (HttpManager.GetCurrTime() - tmp.nform.Send_Time > (long)tmp.nform.over_t)
+                            if (HttpManager.GetCurrTime() - tmp.nform.Send_Time > tmp.nform.over_t)
                             {
                                 tmp.ReSend(true);
                             }
@@ -242,7 +242,7 @@ public static class HttpManager
     {
         if (Global_Variable.sys_status == SYSTEMSTATUS.INROLE)
         {
-            return (long)HttpManager.ServerTimeVal;
+            return HttpManager.ServerTimeVal;
         }
         return Global_Variable.Time_Server;
     }

@@ -63,13 +63,13 @@ public class Player
     {
         return new JsonNode_Object
         {
-            ["siteid"] = new JsonNode_ValueNumber((double)this.siteid),
-            ["playerIndex"] = new JsonNode_ValueNumber((double)this.playerIndex),
-            ["U_Bs_index"] = new JsonNode_ValueNumber((double)this.u_Bs_index),
-            ["jifen"] = new JsonNode_ValueNumber((double)this.jifen),
-            ["u_Qj_index"] = new JsonNode_ValueNumber((double)this.u_Qj_index),
-            ["hold2"] = new JsonNode_ValueNumber((double)this.hold2),
-            ["rank"] = new JsonNode_ValueNumber((double)this.rank)
+            ["siteid"] = new JsonNode_ValueNumber(this.siteid),
+            ["playerIndex"] = new JsonNode_ValueNumber(this.playerIndex),
+            ["U_Bs_index"] = new JsonNode_ValueNumber(this.u_Bs_index),
+            ["jifen"] = new JsonNode_ValueNumber(this.jifen),
+            ["u_Qj_index"] = new JsonNode_ValueNumber(this.u_Qj_index),
+            ["hold2"] = new JsonNode_ValueNumber(this.hold2),
+            ["rank"] = new JsonNode_ValueNumber(this.rank)
         }.ToString();
     }
 }
