@@ -203,8 +203,7 @@ public static class HttpManager
         // Exceptions thrown by listeners are swallowed so the polling coroutine keeps running.
         try
         {
-            int com = msg.Com;
-            if (com == 0)
+            if (msg.Com == 0)
             {
                 HttpManager.DownLoad_Callback(msg);
             }

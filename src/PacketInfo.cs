@@ -81,10 +81,9 @@ public class PacketInfo
 
     public static void GetPacketInof()
     {
-        string text = string.Empty;
         // This call must use the fixed first class name, because Android_ClassName is still empty
         // until this reply fills it in.
-        text = VelnetraSDK.CallPlatform_API(PacketInfo.Android_FirstClassName, 1, "{\"object\":\"VelnetraSDK\",\"funName\":\"PlatCallUnity3d_API\"}");
+        string text = VelnetraSDK.CallPlatform_API(PacketInfo.Android_FirstClassName, 1, "{\"object\":\"VelnetraSDK\",\"funName\":\"PlatCallUnity3d_API\"}");
         if (text != null && text.Length > 0)
         {
             JsonNode_Object jsonNode_Object = MyJson.MyJson.Parse(text) as JsonNode_Object;
@@ -135,8 +134,7 @@ public class PacketInfo
     public static bool GetPacketAccount(ref string userid, ref string pwd, ref string nick, ref string sp)
     {
         bool result = false;
-        string text = string.Empty;
-        text = VelnetraSDK.CallPlatform_API(PacketInfo.Android_ClassName, 2, string.Empty);
+        string text = VelnetraSDK.CallPlatform_API(PacketInfo.Android_ClassName, 2, string.Empty);
         if (text != null && text.Length > 0)
         {
             JsonNode_Object jsonNode_Object = MyJson.MyJson.Parse(text) as JsonNode_Object;
